@@ -21,7 +21,7 @@ public class MainMenuScript : MonoBehaviour
 		// The overlay is turned on first. LoadScene switches scenes only on a later frame, so the
 		// overlay gets drawn.
 		loading.SetActive (true);
-		SceneManager.LoadScene ("Taxi Selection");
+		SceneManager.LoadScene ("Bus Selection");
 	}
 
 	public void MoreAppsFun()
