@@ -493,12 +493,14 @@ public class HudCameraScript : MonoBehaviour
 
 	public void skipLevelyesButton()
 	{
+		Time.timeScale = 1f;
 		PlayerPrefs.SetString("GameOver","LevelSkipped");
 		Application.LoadLevel("Game Over");
 	}
 
 	public void skipLevelNoButton()
 	{
+		isPause = false;
 		Time.timeScale = 1f;
 		SkipLevelDialog.SetActive(false);
 		resumeFunction();
