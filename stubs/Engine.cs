@@ -40,7 +40,7 @@ namespace UnityEngine
 		internal static void LoadAtEndOfFrame(string name) => sceneToLoad = name;
 
 		// Loads a scene now: the old scene's objects go, then the host builds the new one and its
-		// active scripts get Awake.
+		// active scripts get Awake, then Start.
 		public static void Load(string name)
 		{
 			if (!Scenes.TryGetValue(name, out Action build))
@@ -58,6 +58,7 @@ namespace UnityEngine
 			building = false;
 			foreach (var obj in Objects.ToArray())
 				Awaken(obj);
+			Begin(Scripts());
 		}
 
 		public static void Run(float seconds)
@@ -66,15 +67,12 @@ namespace UnityEngine
 				Frame();
 		}
 
-		public static void Frame()
+		// The input (a click, say) comes after Start and before Update.
+		public static void Frame(Action input = null)
 		{
-			var scripts = Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
-			foreach (var script in scripts)
-				if (Runs(script) && !script.started)
-				{
-					script.started = true;
-					Call(script, "Start");
-				}
+			var scripts = Scripts();
+			Begin(scripts);
+			input?.Invoke();
 			foreach (var script in scripts)
 				if (Runs(script))
 					Call(script, "Update");
@@ -98,6 +96,20 @@ namespace UnityEngine
 				sceneToLoad = null;
 				Load(name);
 			}
+		}
+
+		static MonoBehaviour[] Scripts() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+
+		// Start runs once, before an enabled script's first Update: a new scene's as it loads, since
+		// nothing comes between the load and its first frame.
+		static void Begin(MonoBehaviour[] scripts)
+		{
+			foreach (var script in scripts)
+				if (Runs(script) && !script.started)
+				{
+					script.started = true;
+					Call(script, "Start");
+				}
 		}
 
 		static bool Runs(MonoBehaviour script) => script.enabled && script.gameObject.activeInHierarchy;

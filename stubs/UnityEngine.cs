@@ -343,7 +343,8 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		string playing;
+		// The clip played last; the host shows it.
+		public string playing { get; private set; }
 
 		public AnimationState this[string name] => states.TryGetValue(name, out var state) ? state : states[name] = new AnimationState();
 
@@ -352,8 +353,6 @@ namespace UnityEngine
 			playing = animation;
 			return true;
 		}
-
-		public bool IsPlaying(string name) => playing == name;
 	}
 
 	public class Animator : Behaviour { }
