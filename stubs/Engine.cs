@@ -189,7 +189,7 @@ namespace UnityEngine
 			Objects.Remove(obj);
 		}
 
-		internal static IEnumerable<BoxCollider> Boxes() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider>()).ToArray();
+		internal static BoxCollider[] Boxes() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider>()).ToArray();
 
 		// The world-aligned box around a collider.
 		internal static (Vector3, Vector3) Bounds(BoxCollider box)
@@ -210,14 +210,15 @@ namespace UnityEngine
 		// OnCollisionEnter to every script on both objects. Colliders under one Rigidbody don't touch.
 		static void Touch()
 		{
-			var boxes = Boxes().ToArray();
+			var boxes = Boxes();
+			var bounds = boxes.Select(Bounds).ToArray();
+			var bodies = boxes.Select(Body).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < boxes.Length; i++)
 				for (int j = i + 1; j < boxes.Length; j++)
 				{
 					BoxCollider a = boxes[i], b = boxes[j];
-					Rigidbody body = Body(a);
-					if (body != null && body == Body(b) || !Overlap(a, b))
+					if (bodies[i] != null && bodies[i] == bodies[j] || !Overlap(bounds[i], bounds[j]))
 						continue;
 					now.Add((a, b));
 					if (contacts.Contains((a, b)) || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
@@ -236,10 +237,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		static bool Overlap(BoxCollider a, BoxCollider b)
+		static bool Overlap((Vector3, Vector3) a, (Vector3, Vector3) b)
 		{
-			var (minA, maxA) = Bounds(a);
-			var (minB, maxB) = Bounds(b);
+			var (minA, maxA) = a;
+			var (minB, maxB) = b;
 			for (int i = 0; i < 3; i++)
 				if (minA[i] > maxB[i] || minB[i] > maxA[i])
 					return false;
