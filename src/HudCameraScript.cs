@@ -160,6 +160,8 @@ public class HudCameraScript : MonoBehaviour
 		// This must run before the first Update. Otherwise levelTime starts at 0, goes negative on
 		// the first frame, and the level ends as TimeUp.
 		setLevelValues();
+		// The earning holds this level's drops and tier only; Game Over banked the last level's.
+		PlayerPrefs.SetInt("Earning", 0);
 		earningText.text =" $ "+PlayerPrefs.GetInt("Earning")+ "";
 	}
 

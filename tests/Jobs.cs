@@ -175,7 +175,7 @@ public class Jobs
 		Assert.True(Shown("Skip") && Shown("Buttons") && !Shown("Steering"));
 		Assert.True(RCC_Settings.instance.useSteeringWheelForSteering);
 		Assert.True(Script<BloomOptimized>("Main Camera").enabled);
-		Assert.Equal((200f, " $ 30"), (hud.levelTime, hud.earningText.text));
+		Assert.Equal((200f, " $ 0"), (hud.levelTime, hud.earningText.text));
 		Load("Level1", ("Level", 20), ("Vehicle", 1));
 		Assert.False(Shown("Skip"));
 		Assert.False(Script<BloomOptimized>("Main Camera").enabled);
@@ -228,7 +228,7 @@ public class Jobs
 	[Fact]
 	public void SkipPausesWithARewardedAdNoResumesAndYesEndsTheLevelAsSkipped()
 	{
-		Load("Level1", LevelOne);
+		Load("Level1", ("Level", 1), ("Vehicle", 1), ("Earning", 150), ("TotalEarning", 150));
 		var hud = Script<HudCameraScript>("Game Manager");
 		Assert.Contains("rewarded", Printed(hud.skipLevelButtonClick));
 		Assert.True(Shown("Skip Dialog"));
@@ -243,6 +243,7 @@ public class Jobs
 		hud.skipLevelyesButton();
 		Engine.Frame();
 		Assert.Equal(("Game Over", "LevelSkipped", 1f), (Engine.SceneName, PlayerPrefs.GetString("GameOver"), Time.timeScale));
+		Assert.Equal(150, PlayerPrefs.GetInt("TotalEarning"));
 	}
 
 	// Drives the bus to the pickup stop and waits until the ring has filled.
@@ -306,7 +307,7 @@ public class Jobs
 		Load("Level1", ("Level", 1), ("Vehicle", 1), ("Earning", 20));
 		var hud = Script<HudCameraScript>("Game Manager");
 		hud.passengerDroped();
-		Assert.Equal((120, " $ 120", 80f), (PlayerPrefs.GetInt("Earning"), hud.earningText.text, hud.passengerTime));
+		Assert.Equal((100, " $ 100", 80f), (PlayerPrefs.GetInt("Earning"), hud.earningText.text, hud.passengerTime));
 		hud.passengerLost();
 		Assert.True(Script<Passenger>("Pickup").isReached);
 	}
