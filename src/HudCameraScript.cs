@@ -211,10 +211,10 @@ public class HudCameraScript : MonoBehaviour
 			passengerTime = passengerTime - (Time.deltaTime );
 			}
 		}
-		// This saves the earning tier from the previous frame, because the tiers below are worked
-		// out after this check.
+		// This adds the earning tier from the previous frame to the drops' earning, because the
+		// tiers below are worked out after this check.
 		if (endPosition) {
-				PlayerPrefs.SetInt("Earning", earning);
+				PlayerPrefs.SetInt("Earning", PlayerPrefs.GetInt("Earning") + earning);
 				PlayerPrefs.SetInt ("Time", (int)levelTime);
 				PlayerPrefs.SetString("GameOver","LevelComplete");
 				Application.LoadLevel("Game Over");

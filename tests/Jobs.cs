@@ -278,6 +278,7 @@ public class Jobs
 		var bus = Pickup();
 		Engine.Run(5.3f);
 		bus.pickDone();
+		bus.hudScript.passengerDroped();
 		Host.Drive("Drop Stop");
 		Engine.Run(0.7f);
 		Assert.False(Shown("Drop Stop") || Shown("Door"));
@@ -289,7 +290,7 @@ public class Jobs
 		Assert.DoesNotContain(Engine.Objects, o => o.tag == "Passenger" && o.transform.parent == null);
 		Assert.Equal("Level1", Engine.SceneName);
 		Engine.Run(0.5f);
-		Assert.Equal(("Game Over", "LevelComplete", 150), (Engine.SceneName, PlayerPrefs.GetString("GameOver"), PlayerPrefs.GetInt("Earning")));
+		Assert.Equal(("Game Over", "LevelComplete", 250), (Engine.SceneName, PlayerPrefs.GetString("GameOver"), PlayerPrefs.GetInt("Earning")));
 	}
 
 	[Fact]
