@@ -173,6 +173,7 @@ public class HudCameraScript : MonoBehaviour
 		AudioListener.volume = 1;
 		gameCalculation ();
 		if(Input.GetKey(KeyCode.Escape)){
+			Time.timeScale = 1;
 			SceneManager.LoadScene ("Bus Selection");
 		}
 

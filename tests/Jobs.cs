@@ -221,8 +221,9 @@ public class Jobs
 		Engine.Frame();
 		Assert.Equal("Bus Selection", Engine.SceneName);
 		Load("Level1", LevelOne);
+		Script<HudCameraScript>("Game Manager").pauseFunction();
 		Key(KeyCode.Escape);
-		Assert.Equal("Bus Selection", Engine.SceneName);
+		Assert.Equal(("Bus Selection", 1f), (Engine.SceneName, Time.timeScale));
 	}
 
 	[Fact]
