@@ -106,9 +106,9 @@ public class HudCameraScript : MonoBehaviour
 		}
 
 		bloom = Camera.main.GetComponent <BloomOptimized>();
-		// Bloom is on only at Quality 2 or above. The main camera must have a BloomOptimized
-		// component.
-		if (PlayerPrefs.GetInt ("Quality") < 2) {
+		// Bloom is on only at the picker's high quality ("quality" 0, the default). The main camera
+		// must have a BloomOptimized component.
+		if (PlayerPrefs.GetInt ("quality") > 0) {
 			bloom.enabled = false;
 		} else {
 			bloom.enabled = true;

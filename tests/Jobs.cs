@@ -164,7 +164,7 @@ public class Jobs
 	[Fact]
 	public void LevelStartPlacesTheLevelsLayoutVehicleStopsAndSettings()
 	{
-		Load("Level1", ("Level", 7), ("Vehicle", 2), ("Quality", 2), ("Controls", 1), ("Earning", 30));
+		Load("Level1", ("Level", 7), ("Vehicle", 2), ("quality", 0), ("Controls", 1), ("Earning", 30));
 		var hud = Script<HudCameraScript>("Game Manager");
 		Assert.Equal(new[] { "Passengers 2" }, hud.passengerslevel.Where(l => l.activeSelf).Select(l => l.name));
 		Assert.Equal(new[] { "Bus 2" }, hud.Vehicles.Where(v => v.activeSelf).Select(v => v.name));
@@ -176,7 +176,7 @@ public class Jobs
 		Assert.True(RCC_Settings.instance.useSteeringWheelForSteering);
 		Assert.True(Script<BloomOptimized>("Main Camera").enabled);
 		Assert.Equal((200f, " $ 0"), (hud.levelTime, hud.earningText.text));
-		Load("Level1", ("Level", 20), ("Vehicle", 1));
+		Load("Level1", ("Level", 20), ("Vehicle", 1), ("quality", 1));
 		Assert.False(Shown("Skip"));
 		Assert.False(Script<BloomOptimized>("Main Camera").enabled);
 	}
