@@ -41,7 +41,7 @@ public class HudCameraScript : MonoBehaviour
 	public int lifes;
 	[HideInInspector]
 	public float direction;
-	private static int passengerDroppped;
+	private static int passengersDropped;
 	public Text timeText;
 	public int earning ;
 	public Text earningText;
@@ -147,7 +147,7 @@ public class HudCameraScript : MonoBehaviour
 
 		// The counter is static, so it must be reset on every load or it would carry over from the
 		// previous run.
-		passengerDroppped=0;
+		passengersDropped=0;
 		// The last level, 20, has no skip.
 		if (PlayerPrefs.GetInt ("Level") < 20)
 		{
@@ -272,7 +272,7 @@ public class HudCameraScript : MonoBehaviour
 		 yield return new WaitForSeconds (2);
 				// Runs 2 s after being started, then records the drop count and ends the level as
 				// complete.
-				PlayerPrefs.SetInt ("Passenger", passengerDroppped);
+				PlayerPrefs.SetInt ("Passenger", passengersDropped);
 		PlayerPrefs.SetString("GameOver","LevelComplete");
 				Application.LoadLevel ("Game Over");
 				StopCoroutine ("waitFun");
@@ -321,7 +321,7 @@ public class HudCameraScript : MonoBehaviour
 			passengerTime = levelTime;
 		}
 		isTimeWarning = false;
-		passengerDroppped++;
+		passengersDropped++;
 	}
 
 	public void passengerLost()
