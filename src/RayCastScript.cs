@@ -42,9 +42,8 @@ public class RayCastScript : MonoBehaviour
 		{
 				// The ray is cast along the bus's local down axis, so it only detects stops
 				// directly beneath the bus.
-				Vector3 fwd = transform.TransformDirection (Vector3.up);
-				Vector3 side = transform.TransformDirection (Vector3.forward);
-				if (Physics.Raycast (transform.position, -fwd, out hit)) {
+				Vector3 up = transform.TransformDirection (Vector3.up);
+				if (Physics.Raycast (transform.position, -up, out hit)) {
 						// Each frame over a pickup stop freezes the bus and adds 0.03 to the ring,
 						// so it fills in about 34 frames. Image clamps fillAmount to 1, which lets
 						// the equality test succeed.
@@ -77,8 +76,8 @@ public class RayCastScript : MonoBehaviour
 								transform.GetChild (0).gameObject.SetActive (false);
 								GetComponent<Rigidbody> ().isKinematic = true;
 								// Boarding AI is switched off while over the drop stop.
-								foreach (GameObject passC in passengerobj) {
-										passC.GetComponent<PassengerEnterAI> ().enabled = false;
+								foreach (GameObject passenger in passengerobj) {
+										passenger.GetComponent<PassengerEnterAI> ().enabled = false;
 								}
 								dropdoneImage.SetActive (true);
 								dropdoneImage.transform.GetChild (0).GetComponent<Image> ().fillAmount += 0.03f;
