@@ -5,7 +5,6 @@ public class PassengerEnterAI : MonoBehaviour {
 	public string targetTagName;
 	public bool isBusArrive;
 	private Transform target;
-	private GameObject tempObj;
 	public ParticleSystem bloodEffect;
 	// Use this for initialization
 	void Start () {
@@ -13,8 +12,7 @@ public class PassengerEnterAI : MonoBehaviour {
 		// This value overrides whatever speed is set in the inspector.
 		speed=1.2f;
 		// An object with targetTagName must exist at Start, or target stays null.
-		tempObj=GameObject.FindGameObjectWithTag(targetTagName);
-		target=tempObj.transform;
+		target=GameObject.FindGameObjectWithTag(targetTagName).transform;
 		isBusArrive=false;
 		transform.GetChild(0).transform.GetComponent<Animation> () ["Walk"].speed = 1.3f;
 
@@ -25,8 +23,8 @@ public class PassengerEnterAI : MonoBehaviour {
 		// The static flag belongs to the bus, so every passenger walks whenever it is parked.
 		if(RayCastScript.isBusParked){
 							transform.GetChild(0).transform.GetComponent<Animation> ().Play ("Walk");
-							var quaternion=Quaternion.LookRotation(target.position - transform.position);
-							transform.rotation=Quaternion.Slerp(transform.rotation,quaternion,Time.deltaTime*6);
+							var toRotation=Quaternion.LookRotation(target.position - transform.position);
+							transform.rotation=Quaternion.Slerp(transform.rotation,toRotation,Time.deltaTime*6);
 							transform.Translate(0,0,Time.deltaTime*speed);
 		}
 	}

@@ -8,13 +8,11 @@ public class PassengerExitAI : MonoBehaviour
     public ParticleSystem bloodEffect;
 
     Transform target;
-    GameObject tempObj;
 
     void Awake()
     {
         speed = 1;
-        tempObj = GameObject.FindGameObjectWithTag(targetTagName);
-        target = tempObj.transform;
+        target = GameObject.FindGameObjectWithTag(targetTagName).transform;
         isBusArrive = false;
 
         transform.GetChild(0).transform.GetComponent<Animation>()["Walk"].speed = 1.5f;
@@ -27,8 +25,7 @@ public class PassengerExitAI : MonoBehaviour
     {
         // Start runs after Awake, so the speed actually used is 2.
         speed = 2;
-        tempObj = GameObject.FindGameObjectWithTag(targetTagName);
-        target = tempObj.transform;
+        target = GameObject.FindGameObjectWithTag(targetTagName).transform;
         isBusArrive = false;
 
         transform.GetChild(0).transform.GetComponent<Animation>()["Walk"].speed = 1.5f;
