@@ -23,7 +23,6 @@ public class LevelSelectionButton : MonoBehaviour
 	/// </summary>
 	public void GetName()
 	{
-		string abc = gameObject.name;
-		levelSelectionObj.LoadLevel (abc);
+		levelSelectionObj.LoadLevel (gameObject.name);
 	}
 }
