@@ -108,20 +108,20 @@ public class LevelSelection : MonoBehaviour
 	public void LoadLevel(string levelName)
 	{
 		Debug.Log("Level name"+ levelName);
-		string temp;
+		string levelNumberText;
 		// The level number comes from the end of the button name. Names longer than 6 characters
 		// use the last two characters ("Level12" gives 12), and shorter names use the last one
 		// ("Level5" gives 5). int.Parse throws if these are not digits.
 		if(levelName.Length>6)
 		{
-			temp = string.Empty + levelName[levelName.Length-2]+levelName[levelName.Length-1];
+			levelNumberText = string.Empty + levelName[levelName.Length-2]+levelName[levelName.Length-1];
 		}
 		else
 		{
-			temp = string.Empty + levelName[levelName.Length-1];
+			levelNumberText = string.Empty + levelName[levelName.Length-1];
 		}
 
-		levelNum = int.Parse( temp);
+		levelNum = int.Parse( levelNumberText);
 		Debug.Log ("Level Number "+levelNum+" is Clicked ");
 
 		nextButtonFunction ();
