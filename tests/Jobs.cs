@@ -297,7 +297,8 @@ public class Jobs
 	[Fact]
 	public void APassengerHitByTheBusFrontEndsTheLevelAsGameOver()
 	{
-		Load("Level1", ("Level", 1), ("Vehicle", 1), ("Earning", 50));
+		Load("Level1", LevelOne);
+		Script<HudCameraScript>("Game Manager").passengerDroped();
 		Host.Drive("Passenger 2");
 		Engine.Frame();
 		Assert.Equal(("Game Over", "GameOver", 0), (Engine.SceneName, PlayerPrefs.GetString("GameOver"), PlayerPrefs.GetInt("Earning")));
@@ -306,7 +307,7 @@ public class Jobs
 	[Fact]
 	public void ADroppedPassengerEarnsAHundredAndALostOneMarksTheGroupReached()
 	{
-		Load("Level1", ("Level", 1), ("Vehicle", 1), ("Earning", 20));
+		Load("Level1", LevelOne);
 		var hud = Script<HudCameraScript>("Game Manager");
 		hud.passengerDroped();
 		Assert.Equal((100, " $ 100", 80f), (PlayerPrefs.GetInt("Earning"), hud.earningText.text, hud.passengerTime));
